@@ -28,7 +28,8 @@ namespace Garvorix.WebParts.Twitter
                        DateTime.Now.AddMinutes(5), Cache.NoSlidingExpiration,
                        CacheItemPriority.Normal, null);
                 else
-                    HttpContext.Current.Cache[m_Query] = value;
+                    HttpContext.Current.Cache.Insert(m_Query, value, null,
+                       DateTime.Now.AddMinutes(5), Cache.NoSlidingExpiration);
             }
         }
 
@@ -48,7 +49,8 @@ namespace Garvorix.WebParts.Twitter
                        DateTime.Now.AddMinutes(5), Cache.NoSlidingExpiration,
                        CacheItemPriority.Normal, null);
                 else
-                    HttpContext.Current.Cache[m_SinceIdPrefix + m_Query] = value;
+                    HttpContext.Current.Cache.Insert(m_SinceIdPrefix + m_Query, value, null,
+                       DateTime.Now.AddMinutes(5), Cache.NoSlidingExpiration);
             }
         }
 
