@@ -16,12 +16,12 @@ remote=$site/_CONTROLTEMPLATES/Garvorix.WebParts.RemoteAccess/RemoteAccessWebPar
 css=$site/_layouts/Garvorix.WebParts.Twitter/css
 mkdir -p "$site/bin" "$twitter" "$remote" "$css" "$state/tmp"
 cp stubs/SharePoint/Default.aspx stubs/SharePoint/web.config "$site/"
-cp 001_GarvorixWebPartsTwitter/bin/Debug/net48/Garvorix.WebParts.Twitter.dll \
+cp Garvorix.WebParts.Twitter/bin/Debug/net48/Garvorix.WebParts.Twitter.dll \
    002_GarvorixWebPartsRemoteAccessRemo/bin/Debug/net48/Garvorix.WebParts.RemoteAccess.dll \
    stubs/SharePoint/bin/Debug/net48/Microsoft.SharePoint.dll "$site/bin/"
-cp 001_GarvorixWebPartsTwitter/src/TweetWebPart/TweetWebPartUserControl.ascx "$twitter/"
+cp Garvorix.WebParts.Twitter/TweetWebPart/TweetWebPartUserControl.ascx "$twitter/"
 cp 002_GarvorixWebPartsRemoteAccessRemo/src/RemoteAccessWebPartUserControl.ascx "$remote/"
-cp 001_GarvorixWebPartsTwitter/css/twitter.css "$css/"
+cp Garvorix.WebParts.Twitter/css/twitter.css "$css/"
 if [ "${1:-}" = test ]; then cp tests/TestPage.aspx "$site/"; fi
 
 cat > "$state/nginx.conf" <<CONF
