@@ -17,10 +17,10 @@ css=$site/_layouts/Garvorix.WebParts.Twitter/css
 mkdir -p "$site/bin" "$twitter" "$remote" "$css" "$state/tmp"
 cp stubs/SharePoint/Default.aspx stubs/SharePoint/web.config "$site/"
 cp Garvorix.WebParts.Twitter/bin/Debug/net48/Garvorix.WebParts.Twitter.dll \
-   002_GarvorixWebPartsRemoteAccessRemo/bin/Debug/net48/Garvorix.WebParts.RemoteAccess.dll \
+   Garvorix.WebParts.RemoteAccess/bin/Debug/net48/Garvorix.WebParts.RemoteAccess.dll \
    stubs/SharePoint/bin/Debug/net48/Microsoft.SharePoint.dll "$site/bin/"
 cp Garvorix.WebParts.Twitter/TweetWebPart/TweetWebPartUserControl.ascx "$twitter/"
-cp 002_GarvorixWebPartsRemoteAccessRemo/src/RemoteAccessWebPartUserControl.ascx "$remote/"
+cp Garvorix.WebParts.RemoteAccess/RemoteAccessWebPart/RemoteAccessWebPartUserControl.ascx "$remote/"
 cp Garvorix.WebParts.Twitter/css/twitter.css "$css/"
 if [ "${1:-}" = test ]; then cp tests/TestPage.aspx "$site/"; fi
 
