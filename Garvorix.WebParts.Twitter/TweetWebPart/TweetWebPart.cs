@@ -93,13 +93,13 @@ namespace Garvorix.WebParts.Twitter.TweetWebPart
         /// </summary>
         protected override void CreateChildControls()
         {
-            TweetWebPartUserControl cachingUserControl = this.Page.LoadControl(_ascxPath) as TweetWebPartUserControl;
-            if (cachingUserControl != null)
+            TweetWebPartUserControl tweetUserControl = this.Page.LoadControl(_ascxPath) as TweetWebPartUserControl;
+            if (tweetUserControl != null)
             {
                 //Add the control to the controls collection
-                cachingUserControl.ID = "TweetWebPartUserControl";
-                cachingUserControl.WebPart = this;
-                this.Controls.Add(cachingUserControl);
+                tweetUserControl.ID = "TweetWebPartUserControl";
+                tweetUserControl.WebPart = this;
+                this.Controls.Add(tweetUserControl);
 
                 if (this.IsActivated == 0)
                 {
