@@ -168,8 +168,7 @@ namespace Garvorix.WebParts.RemoteAccess.RemoteAccessWebPart
             List<EditorPart> editors = new List<EditorPart>();
             editors.Add(new RemoteAccessToolPart() { ID = this.ID + "RemoteAccessToolPart", Title = "Remote Access Settings" }); // show our custom editor part
 
-            List<EditorPart> editorParts = editors;
-            return new EditorPartCollection(editorParts);
+            return new EditorPartCollection(editors);
         }
 
         //You need to implement IWebEditable.WebBrowsableObject so your EditorParts get added and displayed as Tool Part
